@@ -11,7 +11,7 @@ public class Menu : MonoBehaviour {
     private int nextPieceNum;
     private Transform nextPieceTransform;
     public GameObject nextPiece;
-    public int timesDied;
+    public static int timesDied;
 
     public int score = 0;
     private float lastUpdate;
